@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using RegexChk;
 
 public sealed class PageEditDialog : Form {
     int initialHash;
@@ -24,10 +25,10 @@ public sealed class PageEditDialog : Form {
 
     void PageEditDialog_Load(Object sender, EventArgs e) {
         // Snapshot taken before the controls are filled; HasChanges compares against it after OK.
-        initialHash = AppData.Pages.GetHashCode();
+        initialHash = AppData.Pages[AppData.CurrentPage].GetHashCode();
 
         textBoxName.Text = AppData.Pages[AppData.CurrentPage].Name;
-        radioButtonYes.Checked = !AppData.Pages[AppData.CurrentPage].ReadOnly;
+        radioButtonYes.Checked = AppData.Pages[AppData.CurrentPage].ReadOnly;
         radioButtonNo.Checked = !radioButtonYes.Checked;
     }
 
@@ -35,9 +36,9 @@ public sealed class PageEditDialog : Form {
         // Only OK writes back; Cancel leaves the page and changed untouched.
         if(DialogResult == DialogResult.OK) {
             AppData.Pages[AppData.CurrentPage].Name = textBoxName.Text;
-            AppData.Pages[AppData.CurrentPage].ReadOnly = !radioButtonYes.Checked;
+            AppData.Pages[AppData.CurrentPage].ReadOnly = radioButtonYes.Checked;
             // Hashed after the write-back, so the comparison sees the edited values.
-            Int32 hash = AppData.Pages.GetHashCode();
+            Int32 hash = AppData.Pages[AppData.CurrentPage].GetHashCode();
 
             if(hash != initialHash) {
                 changed = true;
