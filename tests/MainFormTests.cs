@@ -50,10 +50,12 @@ public class MainFormTests {
         Assert.Equal(0, pages.SelectedIndex);
 
         Find<TextBox>(form, "TextBoxSrcText").Text = "kept\r\nlines";
+        Find<TextBox>(form, "TextBoxPattern_B_1").Text = " ";
         form.Close();
 
         AppData.Load();
         Assert.Equal("kept\r\nlines", AppData.Pages[0].SrcText);
+        Assert.Equal(" ", AppData.Pages[0].Pattern_B_1);
         Assert.Equal("Second", AppData.Pages[1].Name);
         Assert.True(AppData.Pages[1].ReadOnly);
     }

@@ -39,7 +39,8 @@ namespace RegexChk {
         }
 
         static Object Read(String path, Type type) {
-            using(StreamReader reader = new StreamReader(path)) {
+            // An XmlTextReader keeps all white space, so a pattern of spaces alone comes back as it was.
+            using(XmlTextReader reader = new XmlTextReader(path)) {
                 return new XmlSerializer(type).Deserialize(reader);
             }
         }
