@@ -38,9 +38,7 @@ public sealed class PageEditDialog : Form {
             AppData.Pages[AppData.CurrentPage].Name = textBoxName.Text;
             AppData.Pages[AppData.CurrentPage].ReadOnly = radioButtonYes.Checked;
             // Hashed after the write-back, so the comparison sees the edited values.
-            Int32 hash = AppData.Pages[AppData.CurrentPage].GetHashCode();
-
-            if(hash != initialHash) {
+            if(AppData.Pages[AppData.CurrentPage].GetHashCode() != initialHash) {
                 changed = true;
             }
         }
