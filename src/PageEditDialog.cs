@@ -151,7 +151,7 @@ public sealed class PageEditDialog : Form {
         tableLayoutPanel.TabIndex = 0;
 
         /*
-        RenameForm
+        PageEditDialog
         */
         AcceptButton = buttonOk;
         AutoScaleMode = AutoScaleMode.None;
@@ -163,7 +163,7 @@ public sealed class PageEditDialog : Form {
         FormBorderStyle = FormBorderStyle.FixedDialog;
         MaximizeBox = false;
         MinimizeBox = false;
-        Name = "RenameForm";
+        Name = "PageEditDialog";
         ShowIcon = false;
         StartPosition = FormStartPosition.CenterScreen;
         Text = "ReName";
